@@ -1,0 +1,3 @@
+namespace ProjCp2112Form
+{
+}
