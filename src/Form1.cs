@@ -403,6 +403,109 @@ namespace ProjCp2112Form
 		}
 
 		/// <summary>
+		/// Every second: shows whether a CP2112 is attached and enables button1 only then. While
+		/// configured, reads the GPIO latch into tbGpioIn.
+		/// </summary>
+		private unsafe void timer1_Tick(object sender, EventArgs e)
+		{
+			uint numDevices = 0;
+			Module1.HidSmbus_GetNumDevices(&numDevices, Module1.VID, Module1.PID);
+			bool attached = numDevices > 0;
+			if (attached != this.button1.Enabled)
+			{
+				this.button1.Enabled = attached;
+				this.lbConnect.Text = attached ? "Connected" : "Not connected";
+			}
+			if (!attached && this.Connected)
+			{
+				this.SMBus_Close(Form1.m_hidSmbus);
+				this.Connected = false;
+				this.Configured = false;
+				this.lbDevices.Enabled = false;
+			}
+			byte latch;
+			if (this.Configured && Module1.HidSmbus_ReadLatch(Form1.m_hidSmbus, &latch) == 0)
+			{
+				this.tbGpioIn.Text = latch.ToString("X2");
+			}
+			GC.KeepAlive(this);
+		}
+
+		/// <summary>
+		/// Opens device 0 once, then applies the bit rate, the GPIO direction and outputs, and
+		/// shows what was set. A failing call is shown in lbConnect and leaves Configured false.
+		/// </summary>
+		private unsafe void button1_Click(object sender, EventArgs e)
+		{
+			this.Configured = false;
+			int status = 0;
+			if (!this.Connected)
+			{
+				void* device = null;
+				status = Module1.HidSmbus_Open(&device, 0, Module1.VID, Module1.PID);
+				Form1.m_hidSmbus = device;
+				this.Connected = status == 0;
+			}
+			uint bitRate = this.rb25.Checked ? 25000u : (this.rb400.Checked ? 400000u : 100000u);
+			byte direction = Form1.BitsOf(this.chkDir0, this.chkDir1, this.chkDir2, this.chkDir3, this.chkDir4, this.chkDir5, this.chkDir6, this.chkDir7);
+			byte outputs = Form1.BitsOf(this.chk0OUT, this.chk1OUT, this.chk2OUT, this.chk3OUT, this.chk4OUT, this.chk5OUT, this.chk6OUT, this.chk7OUT);
+			byte latch = 0, partNumber = 0, version = 0;
+			if (status == 0)
+			{
+				status = Module1.HidSmbus_SetSmbusConfig(Form1.m_hidSmbus, bitRate, 0x02, 0, 1000, 1000, 0, 0);
+			}
+			if (status == 0)
+			{
+				// Outputs are push-pull: the mode byte is the direction byte.
+				status = Module1.HidSmbus_SetGpioConfig(Form1.m_hidSmbus, direction, direction, 0, 0);
+			}
+			if (status == 0)
+			{
+				status = Module1.HidSmbus_WriteLatch(Form1.m_hidSmbus, outputs, 0xFF);
+			}
+			if (status == 0)
+			{
+				status = Module1.HidSmbus_ReadLatch(Form1.m_hidSmbus, &latch);
+			}
+			if (status == 0)
+			{
+				status = Module1.HidSmbus_GetPartNumber(Form1.m_hidSmbus, &partNumber, &version);
+			}
+			if (status != 0)
+			{
+				this.lbConnect.Text = "CP2112 error, status 0x" + status.ToString("X2");
+				GC.KeepAlive(this);
+				return;
+			}
+			this.tbDir.Text = direction.ToString("X2");
+			this.tbGpioOut.Text = outputs.ToString("X2");
+			this.tbGpioIn.Text = latch.ToString("X2");
+			this.lbCar.Items.Clear();
+			this.lbCar.Items.Add("Part number: " + partNumber.ToString("X2"));
+			this.lbCar.Items.Add("Version: " + version.ToString("X2"));
+			this.lbCar.Items.Add("Bit rate: " + bitRate);
+			this.lbCar.Items.Add("GPIO direction: " + direction.ToString("X2"));
+			this.lbCar.Items.Add("GPIO outputs: " + outputs.ToString("X2"));
+			this.lbConnect.Text = "Connected";
+			this.Configured = true;
+			this.lbDevices.Enabled = true;
+			GC.KeepAlive(this);
+		}
+
+		/// <summary>
+		/// Bit n of the result is set when box n is checked.
+		/// </summary>
+		private static byte BitsOf(params CheckBox[] boxes)
+		{
+			int bits = 0;
+			for (int n = 0; n < boxes.Length; n++)
+			{
+				bits |= boxes[n].Checked ? 1 << n : 0;
+			}
+			return (byte)bits;
+		}
+
+		/// <summary>
 		/// Fills the device list. Items.Add appends, so a second call would list every entry twice.
 		/// </summary>
 		public void WriteLbdevices()
