@@ -1,6 +1,8 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
+using System.Text;
 using System.Windows.Forms;
 using static ProjCp2112Form.Module1;
 
@@ -134,6 +136,53 @@ namespace ProjCp2112Form
                 return -1;
             }
             return 0;
+        }
+
+        /// <summary>
+        /// Smart Battery commands read for the list lines, in their order; the last two, for the
+        /// "Charger " line, are ChargingVoltage and ChargingCurrent.
+        /// </summary>
+        private static readonly byte[] Commands = { 0x09, 0x0A, 0x3F, 0x3E, 0x3D, 0x3C, 0x0D, 0x0F, 0x12, 0x20, 0x15, 0x14 };
+
+        private static readonly string[] Units = { " mV", " mA", " mV", " mV", " mV", " mV", " %", " mAh", " min" };
+
+        /// <summary>
+        /// The list lines as the constructor added them, kept before the first Read fills them.
+        /// </summary>
+        private string[] labels;
+
+        private void btRead_Click(object sender, EventArgs e)
+        {
+            if (labels == null)
+            {
+                labels = listBox1.Items.Cast<string>().ToArray();
+            }
+            int[] values = new int[Commands.Length];
+            byte[] buffer = new byte[32];
+            string name = "";
+            for (int i = 0; i < Commands.Length; i++)
+            {
+                // ManufacturerName is a block: a length byte, then the text.
+                int status = SMBus_Read(0x16, new byte[] { Commands[i] }, buffer, Commands[i] == 0x20 ? 32 : 2);
+                if (status != 0)
+                {
+                    lbStatus.Text = "BQ20Z655 does not answer, status 0x" + status.ToString("X");
+                    return;
+                }
+                values[i] = buffer[0] | buffer[1] << 8;
+                if (Commands[i] == 0x20)
+                {
+                    name = Encoding.ASCII.GetString(buffer, 1, Math.Min((int)buffer[0], 31));
+                }
+            }
+            values[1] = (short)values[1];
+            for (int i = 0; i < Units.Length; i++)
+            {
+                listBox1.Items[i] = labels[i] + values[i] + Units[i];
+            }
+            listBox1.Items[9] = labels[9] + name;
+            listBox1.Items[10] = labels[10] + values[10] + " mV " + values[11] + " mA";
+            lbStatus.Text = "Read done";
         }
 
         private void btReturn_Click(object sender, EventArgs e)
