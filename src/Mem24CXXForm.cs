@@ -1,6 +1,8 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
+using System.Threading;
 using System.Windows.Forms;
 using static ProjCp2112Form.Module1;
 
@@ -330,6 +332,100 @@ namespace ProjCp2112Form
                 return -1;
             }
             return 0;
+        }
+
+        /// <summary>
+        /// Reads the whole memory into BufferCli, one 256-byte block at a time (block n answers at
+        /// the address plus 2n), and lists it 16 bytes a line.
+        /// </summary>
+        private void btRead_Click(object sender, EventArgs e)
+        {
+            TailleMem = rb24c02.Checked ? 256 : rb24c04.Checked ? 512 : rb24c08.Checked ? 1024 : 2048;
+            lb1.Items.Clear();
+            byte address;
+            if (!byte.TryParse(tbAddress.Text, NumberStyles.HexNumber, null, out address))
+            {
+                lbStatus.Text = "Address is not hex";
+                return;
+            }
+            byte[] block = new byte[256];
+            for (int n = 0; n < TailleMem / 256; n++)
+            {
+                int status = SMBus_Read((byte)(address + 2 * n), new byte[] { 0 }, block, 256);
+                if (status != 0)
+                {
+                    lbStatus.Text = "No answer at " + (address + 2 * n).ToString("X2") + ", status 0x" + status.ToString("X");
+                    return;
+                }
+                Array.Copy(block, 0, BufferCli, n * 256, 256);
+            }
+            for (int i = 0; i < TailleMem; i += Nb16Octets)
+            {
+                lb1.Items.Add(BitConverter.ToString(BufferCli, i, Nb16Octets).Replace('-', ' '));
+            }
+            lbStatus.Text = "Read done";
+        }
+
+        /// <summary>
+        /// Puts tbModif back in place of line NumItem when it holds 16 hex bytes.
+        /// </summary>
+        private void btInsert_Click(object sender, EventArgs e)
+        {
+            if (NumItem < 0 || NumItem >= lb1.Items.Count)
+            {
+                lbStatus.Text = "No line selected";
+                return;
+            }
+            string[] octets = tbModif.Text.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            bool valid = octets.Length == Nb16Octets;
+            foreach (string octet in octets)
+            {
+                valid &= octet.Length == 2 && TestCarAsciiIsHex((byte)octet[0]) == 0 && TestCarAsciiIsHex((byte)octet[1]) == 0;
+            }
+            if (!valid)
+            {
+                lbStatus.Text = "Line must hold 16 hex bytes";
+                return;
+            }
+            lb1.Items[NumItem] = string.Join(" ", octets).ToUpper();
+            lbStatus.Text = "Line inserted";
+        }
+
+        /// <summary>
+        /// Writes the listed lines to the chip, 8 bytes a write so that no write crosses a page,
+        /// and waits out each write cycle.
+        /// </summary>
+        private void btWrite_Click(object sender, EventArgs e)
+        {
+            byte address;
+            if (!byte.TryParse(tbAddress.Text, NumberStyles.HexNumber, null, out address))
+            {
+                lbStatus.Text = "Address is not hex";
+                return;
+            }
+            for (int line = 0; line < lb1.Items.Count; line++)
+            {
+                string text = lb1.Items[line].ToString();
+                for (int i = 0; i < Nb16Octets; i++)
+                {
+                    BufferCli[line * Nb16Octets + i] = (byte)(ConvNumAsciiHex((byte)text[3 * i]) << 4 | ConvNumAsciiHex((byte)text[3 * i + 1]));
+                }
+            }
+            byte[] page = new byte[9];
+            for (int offset = 0; offset < lb1.Items.Count * Nb16Octets; offset += 8)
+            {
+                // The word address goes first; the 256-byte block number goes in address bits 1..3.
+                page[0] = (byte)offset;
+                Array.Copy(BufferCli, offset, page, 1, 8);
+                int status = SMBus_Write((byte)(address + 2 * (offset / 256)), page, 9);
+                if (status != 0)
+                {
+                    lbStatus.Text = "Write failed at " + offset.ToString("X3") + ", status 0x" + status.ToString("X");
+                    return;
+                }
+                Thread.Sleep(5);
+            }
+            lbStatus.Text = "Write done";
         }
 
         private void btReturn_Click(object sender, EventArgs e)
