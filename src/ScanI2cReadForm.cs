@@ -108,6 +108,23 @@ namespace ProjCp2112Form
             return 0;
         }
 
+        /// <summary>
+        /// Asks every read address 0x03, 0x05, ... 0xFF for one byte and lists those that answer.
+        /// </summary>
+        private void btStart_Click(object sender, EventArgs e)
+        {
+            listBox1.Items.Clear();
+            byte[] buffer = new byte[1];
+            for (int address = 0x03; address <= 0xFF; address += 2)
+            {
+                // The library takes the address with the read bit cleared.
+                if (Module1.SMBus_Read((byte)(address - 1), null, buffer, 1) == 0)
+                {
+                    listBox1.Items.Add(address.ToString("X2"));
+                }
+            }
+        }
+
         private void btReturn_Click(object sender, EventArgs e)
         {
             Close();
