@@ -52,8 +52,8 @@ namespace ProjCp2112Form
         }
 
         /// <summary>
-        /// This constructor leaves obj null and adds no list lines, so RETURN and the readings need
-        /// the one-argument constructor.
+        /// This constructor leaves obj null and adds no list lines, so the readings need the
+        /// one-argument constructor.
         /// </summary>
         public BQ20Z655Form()
         {
@@ -187,10 +187,13 @@ namespace ProjCp2112Form
 
         private void btReturn_Click(object sender, EventArgs e)
         {
-            // obj is shown again after this form closes, so it must have been set by the
-            // one-argument constructor.
+            // obj, the opener, is shown again after this form closes; the parameterless
+            // constructor leaves it null.
             Close();
-            obj.Show();
+            if (obj != null)
+            {
+                obj.Show();
+            }
         }
     }
 }

@@ -81,7 +81,7 @@ namespace ProjCp2112Form
         }
 
         /// <summary>
-        /// This constructor leaves obj null, so RETURN needs the one-argument constructor.
+        /// This constructor leaves obj null, so RETURN only closes the form.
         /// </summary>
         public Mem24CXXForm()
         {
@@ -431,7 +431,10 @@ namespace ProjCp2112Form
         private void btReturn_Click(object sender, EventArgs e)
         {
             Close();
-            obj.Show();
+            if (obj != null)
+            {
+                obj.Show();
+            }
         }
 
         private void lb1_SelectedIndexChanged(object sender, EventArgs e)

@@ -128,9 +128,9 @@ namespace ProjCp2112Form
         private void btReturn_Click(object sender, EventArgs e)
         {
             Close();
-            // Valid only when the opener was passed to the constructor; the parameterless
-            // constructor leaves obj null.
-            obj.Show();
+            // The parameterless constructor leaves obj null: there is no opener to show then.
+            if (obj != null)
+                obj.Show();
 
         }
 

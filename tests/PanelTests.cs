@@ -126,5 +126,16 @@ namespace ProjCp2112Form.Tests
                 Assert.Equal(new[] { "17", "41", "A1", "AF" }, Find<ListBox>(panel, "listBox1").Items.Cast<string>());
             }
         }
+
+        [Fact]
+        public void ReturnWithNoOpenerOnlyClosesThePanel()
+        {
+            foreach (Form panel in new Form[] { new BQ20Z655Form(), new Mem24CXXForm(), new ScanI2cReadForm() })
+            {
+                panel.Show();
+                Find<Button>(panel, "btReturn").PerformClick();
+                Assert.True(panel.IsDisposed);
+            }
+        }
     }
 }
