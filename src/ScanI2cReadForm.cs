@@ -23,7 +23,7 @@ namespace ProjCp2112Form
         /// <summary>
         /// Frees the components container only if one was set.
         /// </summary>
-        private void pl()
+        private void DisposeComponents()
         {
             if (this.components != null)
             {
@@ -141,7 +141,7 @@ namespace ProjCp2112Form
                 // The finally makes the base disposal run even if disposing the container throws.
                 try
                 {
-                    pl();
+                    DisposeComponents();
                 }
                 finally
                 {
