@@ -58,7 +58,7 @@ namespace ProjCp2112Form
 			components = new global::System.ComponentModel.Container();
 			button1 = new global::System.Windows.Forms.Button();
 			tbGpioIn = new global::System.Windows.Forms.TextBox();
-			Version = new global::System.Windows.Forms.Label();
+			lbGpioIn = new global::System.Windows.Forms.Label();
 			label3 = new global::System.Windows.Forms.Label();
 			tbGpioOut = new global::System.Windows.Forms.TextBox();
 			groupBox1 = new global::System.Windows.Forms.GroupBox();
@@ -110,12 +110,12 @@ namespace ProjCp2112Form
 			tbGpioIn.Name = "tbGpioIn";
 			tbGpioIn.Size = new global::System.Drawing.Size(32, 20);
 			tbGpioIn.TabIndex = 7;
-			Version.AutoSize = true;
-			Version.Location = new global::System.Drawing.Point(509, 184);
-			Version.Name = "Version";
-			Version.Size = new global::System.Drawing.Size(41, 13);
-			Version.TabIndex = 8;
-			Version.Text = "GPIOin";
+			lbGpioIn.AutoSize = true;
+			lbGpioIn.Location = new global::System.Drawing.Point(509, 184);
+			lbGpioIn.Name = "lbGpioIn";
+			lbGpioIn.Size = new global::System.Drawing.Size(41, 13);
+			lbGpioIn.TabIndex = 8;
+			lbGpioIn.Text = "GPIOin";
 			label3.AutoSize = true;
 			label3.Location = new global::System.Drawing.Point(509, 215);
 			label3.Name = "label3";
@@ -372,7 +372,7 @@ namespace ProjCp2112Form
 			Controls.Add(groupBox1);
 			Controls.Add(tbGpioOut);
 			Controls.Add(label3);
-			Controls.Add(Version);
+			Controls.Add(lbGpioIn);
 			Controls.Add(tbGpioIn);
 			Controls.Add(button1);
 			Name = "Form1";
@@ -611,7 +611,7 @@ namespace ProjCp2112Form
 
 		private global::System.Windows.Forms.TextBox tbGpioIn;
 
-		private global::System.Windows.Forms.Label Version;
+		private global::System.Windows.Forms.Label lbGpioIn;
 
 		private global::System.Windows.Forms.Label label3;
 
