@@ -19,7 +19,6 @@ namespace ProjCp2112Form
 				this.button1.Enabled = false;
 				this.WriteLbdevices();
 				this.lbDevices.Enabled = false;
-				GC.KeepAlive(this);
 			}
 			catch
 			{
@@ -42,7 +41,6 @@ namespace ProjCp2112Form
 						// releases the timer.
 						this.components.Dispose();
 					}
-					GC.KeepAlive(this);
 				}
 			}
 			finally
@@ -396,7 +394,6 @@ namespace ProjCp2112Form
 		{
 			if (Module1.HidSmbus_Close(device) != 0)
 			{
-				GC.KeepAlive(this);
 				return -1;
 			}
 			return 0;
@@ -428,7 +425,6 @@ namespace ProjCp2112Form
 			{
 				this.tbGpioIn.Text = latch.ToString("X2");
 			}
-			GC.KeepAlive(this);
 		}
 
 		/// <summary>
@@ -474,7 +470,6 @@ namespace ProjCp2112Form
 			if (status != 0)
 			{
 				this.lbConnect.Text = "CP2112 error, status 0x" + status.ToString("X2");
-				GC.KeepAlive(this);
 				return;
 			}
 			this.tbDir.Text = direction.ToString("X2");
@@ -489,7 +484,6 @@ namespace ProjCp2112Form
 			this.lbConnect.Text = "Connected";
 			this.Configured = true;
 			this.lbDevices.Enabled = true;
-			GC.KeepAlive(this);
 		}
 
 		/// <summary>
@@ -522,7 +516,6 @@ namespace ProjCp2112Form
 			this.lbDevices.Items.Add(text5);
 			string text6 = "ADS1115";
 			this.lbDevices.Items.Add(text6);
-			GC.KeepAlive(this);
 		}
 
 		/// <summary>
@@ -538,7 +531,6 @@ namespace ProjCp2112Form
 				if (!this.Configured)
 				{
 					MessageBox.Show("CP2112 not configured");
-					GC.KeepAlive(this);
 					return;
 				}
 				base.Hide();
@@ -549,7 +541,6 @@ namespace ProjCp2112Form
 				if (!this.Configured)
 				{
 					MessageBox.Show("CP2112 not configured");
-					GC.KeepAlive(this);
 					return;
 				}
 				base.Hide();
@@ -560,7 +551,6 @@ namespace ProjCp2112Form
 				if (!this.Configured)
 				{
 					MessageBox.Show("CP2112 not configured");
-					GC.KeepAlive(this);
 					return;
 				}
 				base.Hide();
@@ -571,7 +561,6 @@ namespace ProjCp2112Form
 				if (!this.Configured)
 				{
 					MessageBox.Show("CP2112 not configured");
-					GC.KeepAlive(this);
 					return;
 				}
 				base.Hide();
@@ -582,7 +571,6 @@ namespace ProjCp2112Form
 				if (!this.Configured)
 				{
 					MessageBox.Show("CP2112 not configured");
-					GC.KeepAlive(this);
 					return;
 				}
 				base.Hide();
@@ -593,13 +581,11 @@ namespace ProjCp2112Form
 				if (!this.Configured)
 				{
 					MessageBox.Show("CP2112 not configured");
-					GC.KeepAlive(this);
 					return;
 				}
 				base.Hide();
 				new Ads1115Form(this).ShowDialog();
 			}
-			GC.KeepAlive(this);
 		}
 
 		private global::System.Windows.Forms.Button button1;
