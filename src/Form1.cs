@@ -504,18 +504,12 @@ namespace ProjCp2112Form
 		/// </summary>
 		public void WriteLbdevices()
 		{
-			string text = "BQ20Z655";
-			this.lbDevices.Items.Add(text);
-			string text2 = "PCF8574";
-			this.lbDevices.Items.Add(text2);
-			string text3 = "RecNecI2c";
-			this.lbDevices.Items.Add(text3);
-			string text4 = "24CXX";
-			this.lbDevices.Items.Add(text4);
-			string text5 = "ScanBusRead";
-			this.lbDevices.Items.Add(text5);
-			string text6 = "ADS1115";
-			this.lbDevices.Items.Add(text6);
+			this.lbDevices.Items.Add("BQ20Z655");
+			this.lbDevices.Items.Add("PCF8574");
+			this.lbDevices.Items.Add("RecNecI2c");
+			this.lbDevices.Items.Add("24CXX");
+			this.lbDevices.Items.Add("ScanBusRead");
+			this.lbDevices.Items.Add("ADS1115");
 		}
 
 		/// <summary>
