@@ -301,17 +301,17 @@ namespace ProjCp2112Form
         public byte TestCarAsciiIsHex(byte car)
         {
             byte result;
-            // Adding 208 in a byte wraps to car minus '0', so any character below '0' wraps high
-            // and fails the test.
-            if ( (byte)(car +208) <= 9)
+            // In a byte, car minus '0' wraps high for any character below '0', so it fails the
+            // test.
+            if ((byte)(car - '0') <= 9)
             {
                 result = 0;
             }
-            else if ((byte)(car + 191) <= 5)
+            else if ((byte)(car - 'A') <= 5)
             {
                 result = 0;
             }
-            else if ((byte)(car + 159) <= 5)
+            else if ((byte)(car - 'a') <= 5)
             {
                 result = 0;
             }
